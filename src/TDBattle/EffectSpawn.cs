@@ -1,0 +1,79 @@
+using UnityEngine;
+
+namespace TDBattle
+{
+    public class EffectSpawn : MonoBehaviour
+    {
+        enum SpawanType
+        {
+            None,
+            Follow,
+            Rotate
+        }
+
+        private Transform rotateRoot;
+
+        private void Awake()
+        {
+            // The child path is fixed. If it is missing, rotated effects fall back to this
+            // object's own transform.
+            rotateRoot = transform.Find("Character/Rotate");
+        }
+
+        public void Spawn(string effectName)
+        {
+            Spawn(effectName, SpawanType.None);
+        }
+        
+        public void SpawnFollow(string effectName)
+        {
+            Spawn(effectName, SpawanType.Follow);
+        }
+
+        public void SpawnRotate(string effectName)
+        {
+            Spawn(effectName, SpawanType.Rotate);
+        }
+
+        private void Spawn(string effectName, SpawanType type)
+        {
+            var go = EzPool.TrySpawn(effectName);
+            if (go == null)
+            {
+                Debug.Log(effectName + "cant spawn");
+                return;
+            }
+
+            Util.SetChildrenLayer(go, BattleLayer.battle);
+            var tr = go.transform;
+            // A None spawn only takes the current world position. It is not parented, so it stays
+            // put when this object moves.
+            tr.position = transform.position;
+
+            if (type == SpawanType.Follow)
+            {
+                // Follow effects are parented and zeroed, so they move with this object at unit
+                // scale.
+                tr.SetParent(transform);
+                tr.localPosition = Vector3.zero;
+                tr.localScale = Vector3.one;
+            }
+            else if (type == SpawanType.Rotate)
+            {
+                if (rotateRoot != null)
+                {
+                    tr.SetParent(rotateRoot);
+                    tr.rotation = rotateRoot.rotation;
+                }
+                else
+                {
+                    tr.SetParent(transform);
+                    tr.rotation = transform.rotation;
+                }
+                
+                tr.localPosition = Vector3.zero;
+                tr.localScale = Vector3.one;
+            }
+        }
+    }
+}

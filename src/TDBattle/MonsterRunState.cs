@@ -1,0 +1,106 @@
+using table;
+using UnityEngine;
+using unity.common;
+using unity.sdk;
+using com.tapsdk.antiaddiction.entities;
+using util;
+using static AttributeType;
+using PN;
+using TMPro;
+using DG.Tweening;
+using UnityEngine.EventSystems;
+using UnityEngine.AddressableAssets;
+using UnityEngine.ResourceManagement.AsyncOperations;
+using UnityEngine.SceneManagement;
+using UnityEngine.Events;
+using net;
+using TDBattle;
+using UnityEngine.UI;
+using TapSDK.Core;
+using PN.table;
+using Firebase.Analytics;
+
+namespace TDBattle
+{
+    /// <summary>
+    /// Moves a monster from corner to corner along its route, one step per frame.
+    /// </summary>
+    public class MonsterRunState : IState
+    {
+        Monster monster;
+        bool hasMoveTarget = false;
+        private Vector3 targetPos;
+        Battle battle;
+
+        public override void OnInit(params object[] args)
+        {
+            this.monster = args[0] as Monster;
+            this.battle = monster.battle;
+        }
+
+
+        public override void OnEnter(params object[] args)
+        {
+            this.monster.view.PlayAnim("run", 1f);
+            this.hasMoveTarget = false;
+
+        }
+
+        public override void OnUpdate()
+        {
+            // A dead or stunned monster does not move and keeps its current target.
+            if (monster.IsDead || monster.stun>0)
+                return;
+            if (!hasMoveTarget)
+            {
+                FindNewTarget();
+            }
+            MoveToTarget();
+        }
+
+        void FindNewTarget()
+        {
+            int wayIdx = monster.path.GetNextCorner(this.monster);
+            // Keeps the index inside wayPoint whatever GetNextCorner returns.
+            wayIdx = BattleFunc.Clamp(wayIdx, 0, monster.wayPoint.Count - 1);
+            var pos2 = monster.wayPoint[wayIdx];
+            targetPos = new Vector3(pos2.x, 0, pos2.y);
+            hasMoveTarget = true;
+        }
+
+        void MoveToTarget()
+        {
+            Vector3 deltaDir = targetPos - monster.Pos;
+
+            //可移动距离
+            Vector3 dir = deltaDir.normalized;
+            float frameDistance = deltaDir.magnitude;
+            float sqrFrameDist = deltaDir.sqrMagnitude;
+            // Distance per frame is speed times frame length. For example, speed 3 with a frame
+            // length of 0.1 moves 0.3.
+            var absSpeed = monster.spd * BattleDefine.FrameLen;
+            float sqrSpeed = absSpeed * absSpeed;
+            // Compares squared lengths so no square root is needed. True when this frame's step
+            // reaches or passes the target.
+            if (sqrSpeed >= sqrFrameDist)
+            {
+
+                monster.Pos = targetPos;
+
+                hasMoveTarget = false;
+
+                // A monster reaching the End grid ends the game as a loss.
+                if(battle.map.mapData.end == BattleFunc.GetGridPos(BattleFunc.ToVector2(targetPos)))
+                {
+                    battle.battleEvent.DispatchGameOver(false);
+                }
+            }
+            var vecRun = dir * absSpeed;
+            monster.Pos += vecRun;
+            // moveDist grows by the step length on every frame the monster moves.
+            monster.moveDist += absSpeed;
+            monster.view.FaceToPos(BattleFunc.ToVector2(targetPos));
+        }
+
+    }
+}
