@@ -1,5 +1,3 @@
-using Bright.Serialization;
-using SimpleJSON;
 
 
 namespace table
