@@ -1,0 +1,43 @@
+// Stand-in for Unity's scene loading: scenes are not files; loading one destroys what was not kept
+// with DontDestroyOnLoad and raises sceneLoaded, where the host builds the scene's objects.
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1,
+    }
+
+    public static class SceneManager
+    {
+        static Scene active;
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene()
+        {
+            return active;
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            foreach (var go in PlayerLoop.objects.ToArray())
+            {
+                if (go.transform.parent == null && !go.keptOnLoad)
+                {
+                    Object.Destroy(go);
+                }
+            }
+            PlayerLoop.DestroyPending();
+            active = new Scene { name = sceneName };
+            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+        }
+    }
+}
