@@ -23,9 +23,6 @@ public class MidavanAdsController : MonoBehaviour
     /// </summary>
     bool isRewarded_1 = false;
 
-    /// <summary>
-    /// Spots 2 to 5 and 9 are never assigned in Start, so Load and Play for them dereference null.
-    /// </summary>
     RewardedAd rewardAd_2;
     public bool isAdLoaded_2 = false;
 
@@ -75,9 +72,14 @@ public class MidavanAdsController : MonoBehaviour
         if (Setting.Channeltype == PlatformType.Midavan)
         {
             rewardAd_1 = RewardedAd.GetRewardedAd(AdViewId.Place1_BuffDraft);
+            rewardAd_2 = RewardedAd.GetRewardedAd(AdViewId.Place2_BuffRecruit);
+            rewardAd_3 = RewardedAd.GetRewardedAd(AdViewId.Place3_BuffMerge);
+            rewardAd_4 = RewardedAd.GetRewardedAd(AdViewId.Place4_BuffSpeed);
+            rewardAd_5 = RewardedAd.GetRewardedAd(AdViewId.Place5_BuffGold);
             rewardAd_6 = RewardedAd.GetRewardedAd(AdViewId.Place6_FreeCrystal);
             rewardAd_7 = RewardedAd.GetRewardedAd(AdViewId.Place7_Ufo);
             rewardAd_8 = RewardedAd.GetRewardedAd(AdViewId.Place8_OfflineGold);
+            rewardAd_9 = RewardedAd.GetRewardedAd(AdViewId.Place9_FreeTower);
 
             // Handlers are attached before loading so a load that completes at once still updates
             // the state.
@@ -276,8 +278,7 @@ public class MidavanAdsController : MonoBehaviour
         {
             return;
         }
-        // The log text says 7 though this wires spot 6.
-        Debug.Log("回调添加7");
+        Debug.Log("回调添加6");
 
         rewardAd_6.OnVideoLoaded += OnVideoLoaded6;
         rewardAd_6.OnVideoRewarded += OnVideoReward6;
@@ -420,8 +421,7 @@ public class MidavanAdsController : MonoBehaviour
         }
         else
         {
-            // Logs rewardAd_1 though this checks spot 8.
-            Debug.Log("rewardAd_1 is null");
+            Debug.Log("rewardAd_8 is null");
         }
     }
 
@@ -450,8 +450,7 @@ public class MidavanAdsController : MonoBehaviour
         CommonUtil.PrintLog("unity OnVideoClosed id:" + 8);
         if (isRewarded_8)
         {
-            // Log text says 1; the flag and action are for spot 8.
-            Debug.Log("C# call isRewarded_1 action");
+            Debug.Log("C# call isRewarded_8 action");
             isRewarded_8 = false;
             this.onRewarded_8?.Invoke();
         }

@@ -82,11 +82,9 @@ namespace NorvoBex.Platforms
 
         public void OnAdLoaded(string viewIdString)
         {
-            // Every registered loaded handler runs on any load, whatever view id was sent.
-            foreach (var viewId in this.adLoadedActions.Keys)
-            {
-                this.adLoadedActions[viewId]?.Invoke();
-            }
+            int viewId = int.Parse(viewIdString);
+            Action cb = this.adLoadedActions.ContainsKey(viewId) ? this.adLoadedActions[viewId] : null;
+            cb?.Invoke();
         }
 
         public void OnAdRewarded(string viewIdString)
