@@ -86,12 +86,12 @@ namespace TDBattle
         }
 
         /// <summary>
-        /// Recursive walk over public instance and static class fields. Only branches that end in a
+        /// Recursive walk over public instance class fields. Only branches that end in a
         /// cacheType field are kept. A type that refers to itself recurses without end.
         /// </summary>
         static bool CacheType(Type type, Type cacheType, FieldInfoTree fieldInfoTree)
         {
-            var fields = type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+            var fields = type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
 
             bool hasTarget = false;
             foreach (System.Reflection.FieldInfo item in fields)

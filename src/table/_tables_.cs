@@ -11,6 +11,7 @@ public enum AddRule
     Replace = 0,
     Overlay = 1,
     ResetTime = 2,
+    Normal = 3,
 }
 public enum AttachPos
 {

@@ -1,0 +1,11 @@
+{
+  "skillActions": [
+    {
+      "skillTriggerTime": "Start",
+      "actionType": "Rainbow"
+    }
+  ],
+  "blackboard": {
+    "blackboardFields": []
+  }
+}
