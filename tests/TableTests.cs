@@ -16,7 +16,7 @@ public class TableTests
     static List<(string text, LogType type)> Logs(Action action)
     {
         var logs = new List<(string, LogType)>();
-        Action<string, string, LogType> onLog = (text, stack, type) => logs.Add((text, type));
+        Application.LogCallback onLog = (text, stack, type) => logs.Add((text, type));
         Application.logMessageReceived += onLog;
         try
         {

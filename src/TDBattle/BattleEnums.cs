@@ -1,6 +1,28 @@
 namespace TDBattle
 {
     /// <summary>
+    /// Tower kind, numbered as the Kind column of the tower table.
+    /// </summary>
+    public enum TowerKind
+    {
+        Melee = 1,
+        Range = 2,
+        Magic = 3,
+    }
+
+    /// <summary>
+    /// Direction of one step between neighbouring cells; Invalid when the cells are the same.
+    /// </summary>
+    public enum Dir
+    {
+        Invalid = 0,
+        Up = 1,
+        Down = 2,
+        Left = 3,
+        Right = 4,
+    }
+
+    /// <summary>
     /// Kind of a map cell; the map string of a level stores these numbers, one per cell.
     /// </summary>
     public enum Brush
