@@ -136,8 +136,8 @@ namespace TDBattle
                 goldPos.y = 12;
                 // The fly effect uses the table's Gold rounded up, not the scaled amount actually
                 // awarded.
-                ResFly.BattleFly(ResFly.Type.Gold, Mathf.CeilToInt(monster.monsterDef.Gold), flyPos,
-                    goldPos, battle.poolRoot);
+                ResFly.BattleFly(ResFly.ItemId.Gold, Mathf.CeilToInt(monster.monsterDef.Gold), flyPos,
+                    goldPos, battle.poolRoot, null);
             }
 
             monster.DispatchDead(addGold);

@@ -1,5 +1,4 @@
 using System.Numerics;
-using Vector3 = UnityEngine.Vector3;
 
 namespace TDBattle
 {

@@ -50,7 +50,7 @@ namespace TDBattle
         /// </summary>
         public int CurrentState { get { return classStateMap[currentState]; } }
         public IState GetState(object state) { return stateClassMap[(int)state]; }
-        public T GetState<T>(object state) where T : class, IState { return stateClassMap[(int)state] as T; }
+        public T GetState<T>(object state) where T : IState { return stateClassMap[(int)state] as T; }
         public IState PrevState { get; private set; }
 
         /// <summary>

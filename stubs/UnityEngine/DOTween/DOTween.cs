@@ -276,4 +276,7 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Plugins.Options
 {
+    public struct FloatOptions
+    {
+    }
 }
