@@ -9,5 +9,7 @@ namespace DrareRia.MVVM.Watcher
     public class ComponentWatcher<T> : ViewWatcher
     {
         [ReadOnly] public T Target;
+
+        void Awake() => Target = GetComponent<T>();
     }
 }
