@@ -220,4 +220,14 @@ namespace UnityEngine
 
 namespace UnityEngine.Serialization
 {
+    /// <summary>
+    /// A namespace with no type is not seen from other assemblies, so it holds this attribute.
+    /// </summary>
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public sealed class FormerlySerializedAsAttribute : System.Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+        }
+    }
 }
