@@ -10,6 +10,9 @@ namespace DrareRia.MVVM.Watcher
     {
         [ReadOnly] public T Target;
 
-        void Awake() => Target = GetComponent<T>();
+        void Awake()
+        {
+            Target = GetComponent<T>();
+        }
     }
 }
