@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected readonly Type type;
         internal readonly object instance;
@@ -70,10 +70,6 @@ namespace UnityEngine
                 return (FieldType)(object)(value == null ? null : new AndroidJavaObject(value));
             }
             return (FieldType)value;
-        }
-
-        public void Dispose()
-        {
         }
     }
 

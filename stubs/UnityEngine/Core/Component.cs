@@ -50,11 +50,6 @@ namespace UnityEngine
             return gameObjectValue.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return gameObjectValue.GetComponentInParent<T>();
-        }
-
         public void SendMessage(string methodName, object value = null)
         {
             gameObjectValue.SendMessage(methodName, value);

@@ -237,19 +237,6 @@ namespace UnityEngine
                 .SelectMany(go => go.GetComponents<T>()).ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transformValue; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default;
-        }
-
         /// <summary>
         /// Calls the named method on every behaviour of this object that has one.
         /// </summary>

@@ -160,20 +160,8 @@ namespace UnityEngine.UI
             get { return onValueChangedValue; }
         }
 
-        public float minValue
-        {
-            get { return minValueValue; }
-            set { minValueValue = value; this.value = valueValue; }
-        }
-
-        public float maxValue
-        {
-            get { return maxValueValue; }
-            set { maxValueValue = value; this.value = valueValue; }
-        }
-
         /// <summary>
-        /// Kept in minValue..maxValue.
+        /// Kept in its range, 0..1 unless set otherwise in the scene.
         /// </summary>
         public float value
         {
@@ -227,7 +215,6 @@ namespace UnityEngine.UI
         public List<OptionData> options
         {
             get { return optionsValue; }
-            set { optionsValue = value; }
         }
 
         /// <summary>
