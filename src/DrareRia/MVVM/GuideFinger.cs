@@ -42,7 +42,10 @@ namespace DrareRia.MVVM
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!target_) return;
+            if (!target_)
+            {
+                return;
+            }
             clickCount_++;
             OnClickCountChanged?.Invoke(clickCount_);
         }
