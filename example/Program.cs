@@ -72,6 +72,8 @@ class Program
             rainbowPosition = new Vector3(6, 0, 2),
         };
         agent.CreateBattle(battleInterface, battleInfo);
+        agent.battleEvent.PveBestEvent += best => Console.WriteLine("New best: " + best);
+        agent.battleEvent.RainbowEvent += killed => Console.WriteLine("Rainbow monster " + (killed ? "killed: bonus won" : "escaped"));
         var paths = agent.GetMapPaths();
         foreach (var path in paths)
         {

@@ -54,9 +54,11 @@ public class AdsTests : IDisposable
         typeof(UnityAndroidBridge).GetField("interstitialLoaded", flags).SetValue(null, false);
     }
 
-    static void AdBridge()
+    static GameObject AdBridge()
     {
-        new GameObject("YZAdBridge").AddComponent<YZAdBridge>();
+        var go = new GameObject("YZAdBridge");
+        go.AddComponent<YZAdBridge>();
+        return go;
     }
 
     static void Click(Button button)
@@ -120,6 +122,26 @@ public class AdsTests : IDisposable
         Assert.Equal(new[] { false }, loadedOnClose);
         Assert.True(controller.isAdLoaded_1);
         Assert.Contains("C# call isRewarded_8 action", log);
+    }
+
+    [Fact]
+    public void ADuplicateControllerBroughtByASceneLoadAddsNoHandlers()
+    {
+        // The scene holds the bridge and the controller on one object, which the controller keeps.
+        var controller = AdBridge().AddComponent<MidavanAdsController>();
+        PlayerLoop.Frame(0.1f);
+        SceneManager.LoadScene("RewardedAdScene1");
+        var duplicate = AdBridge().AddComponent<MidavanAdsController>();
+        PlayerLoop.Frame(0.1f);
+        Assert.True(duplicate == null);
+        Assert.Same(controller, MidavanAdsController.Instance);
+
+        int rewards = 0;
+        controller.onRewarded_1 = () => rewards++;
+        controller.PlayRewardAd(AdViewId.Place1_BuffDraft);
+        Assert.Equal(1, rewards);
+        Assert.Single(log, l => l == "回调添加1");
+        Assert.Single(log, l => l == "C# call isRewarded_1 action");
     }
 
     [Fact]

@@ -115,7 +115,6 @@ public class WatcherTests : IDisposable
     public void ImageWatchersLoadByAddressOrFromTheAtlasAndKeepTheSpriteOnAFailedLoad()
     {
         var image = Add<ImageWatcher>();
-        image.Atlas = new AssetReference();
         image.OnModelChanged("icon_gold");
         PlayerLoop.Frame(0.1f);
         Assert.Equal("icon_gold", image.Target.sprite.name);

@@ -191,6 +191,7 @@ namespace UnityEngine
                 }
             }
             var component = (Component)Activator.CreateInstance(componentType, true);
+            Object.FillSerialized(component);
             AddComponentInternal(component);
             if (PlayerLoop.building == 0)
             {

@@ -116,6 +116,7 @@ namespace UnityEngine
                     if (pair.Key is Component c && !(c is Transform))
                     {
                         CopyFields(c, pair.Value, c.GetType(), map);
+                        FillSerialized(pair.Value);
                     }
                 }
                 if (parent != null)
@@ -172,6 +173,27 @@ namespace UnityEngine
                 return false;
             }
             return field.IsPublic || field.IsDefined(typeof(SerializeField));
+        }
+
+        /// <summary>
+        /// As Unity's serializer does, gives each null serialized field of a [Serializable] class
+        /// type of the project's an instance.
+        /// </summary>
+        internal static void FillSerialized(object obj)
+        {
+            for (var t = obj.GetType(); t != typeof(Object); t = t.BaseType)
+            {
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type type = field.FieldType;
+                    if (IsSerialized(field) && field.GetValue(obj) == null && type.IsClass && !type.IsAbstract
+                        && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
+                        && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type))
+                    {
+                        field.SetValue(obj, Activator.CreateInstance(type, true));
+                    }
+                }
+            }
         }
 
         static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map)

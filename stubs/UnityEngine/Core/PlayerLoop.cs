@@ -29,7 +29,8 @@ namespace UnityEngine
             var behaviours = Behaviours();
             foreach (var b in behaviours)
             {
-                if (!b.started && b.awoken && b.isActiveAndEnabled && !b.destroyed)
+                // One destroyed before its first frame is gone at the end of this one, unstarted.
+                if (!b.started && b.awoken && b.isActiveAndEnabled && !b.destroyed && !DestroyQueued(b))
                 {
                     b.started = true;
                     SendMessage(b, "Start");
@@ -89,6 +90,18 @@ namespace UnityEngine
         {
             return objects.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+        }
+
+        static bool DestroyQueued(Component c)
+        {
+            for (var t = c.transform; t != null; t = t.parent)
+            {
+                if (destroyQueue.Contains(t.gameObject))
+                {
+                    return true;
+                }
+            }
+            return destroyQueue.Contains(c);
         }
 
         internal static void DestroyPending()
