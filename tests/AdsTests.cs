@@ -226,31 +226,22 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
-    public void LaunchIsLoggedOnceAndEventsReachTheBridge()
+    public void LaunchIsLoggedOnceAndEventsSettingsAndLogsReachTheBridge()
     {
         AdBridge();
         YZSDKInitializeHelper.Initialize();
         YZSDKInitializeHelper.Initialize();
         LogUtil.LogEvent("battle", "win", "level 3");
         LogUtil.LogRealtimeEvent("shop", "buy", "crystal");
-        Assert.Equal(new[]
-        {
-            "UnityAndroidBridge logLaunch",
-            "UnityAndroidBridge sendEvent battle win level 3",
-            "UnityAndroidBridge sendRealTimeEvent shop buy crystal",
-        }, BridgeLog());
-    }
-
-    [Fact]
-    public void SdkSettingsAndLogsReachTheBridge()
-    {
-        AdBridge();
         CommonUtil.SetDebugMode(true, "TD");
         CommonUtil.SetFbTestDevice("fb-device");
         CommonUtil.SetAdmobTestDevice("admob-device");
         CommonUtil.PrintLog("hello");
         Assert.Equal(new[]
         {
+            "UnityAndroidBridge logLaunch",
+            "UnityAndroidBridge sendEvent battle win level 3",
+            "UnityAndroidBridge sendRealTimeEvent shop buy crystal",
             "UnityAndroidBridge setSDKDebugMode True TD",
             "UnityAndroidBridge setFBTestDevice fb-device",
             "UnityAndroidBridge setAdmobTestDevice admob-device",

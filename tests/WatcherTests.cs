@@ -102,7 +102,7 @@ public class WatcherTests : IDisposable
         group.OnModelChanged(3);
         Assert.Equal(3, group.transform.childCount);
         group.OnModelChanged(1);
-        Assert.Equal(new[] { true, false, false }, group.transform.Cast<Transform>().Select(t => t.gameObject.activeSelf));
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => group.transform.GetChild(i).gameObject.activeSelf));
         group.DestroyUnusedChild = true;
         group.OnModelChanged(1);
         PlayerLoop.Frame(0.1f);

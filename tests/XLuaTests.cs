@@ -57,12 +57,14 @@ namespace Tests
         }
 
         [Fact]
-        public void DumpStackLeavesTheStackAsFound()
+        public void DumpStackPrintsTheStackAndLeavesItAsFound()
         {
+            env.DoString("print = function(...) printed = table.concat({...}, ' ') end");
             env.translator.PushAny(env.L, 1);
             env.translator.PushAny(env.L, "two");
             Util.DumpStack(env.L);
             Assert.Equal(2, XLua.LuaDLL.Lua.lua_gettop(env.L));
+            Assert.Equal("1 two", env.DoString("return printed")[0]);
         }
 
         [Fact]

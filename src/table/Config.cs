@@ -96,7 +96,8 @@ namespace table
             config.techByType = Index("Tech.Type", config.Tech, r => r.Type);
             config.modularUnlockByUnlockType = Index("ModularUnlock.UnlockType", config.ModularUnlock, r => r.UnlockType);
 
-            // MLevels takes the leading MLevelN columns that hold a number, MLevel1 first.
+            // MLevels takes the MLevelN columns in order from MLevel1, up to the first empty or
+            // missing one; each must hold a number.
             foreach (var row in config.TowerUpgrade)
             {
                 for (var n = 1; ; n++)

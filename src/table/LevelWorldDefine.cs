@@ -15,7 +15,7 @@ namespace table
         public List<int> Levels = new List<int>();
 
         /// <summary>
-        /// One entry for every wave, or one entry per wave.
+        /// One entry for all waves, or one entry per wave, wave 1 first.
         /// </summary>
         public List<string> AdditionHp = new List<string>();
 

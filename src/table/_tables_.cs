@@ -1,5 +1,3 @@
-
-
 namespace table
 {
 public enum AddRule

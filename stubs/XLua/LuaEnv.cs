@@ -67,21 +67,16 @@ namespace XLua
         }
 
         /// <summary>
-        /// Runs chunk (its globals are env's when given) and returns its results, null when there
-        /// are none. A syntax or run-time error throws LuaException.
+        /// Runs chunk and returns its results, null when there are none. A syntax or run-time error
+        /// throws LuaException.
         /// </summary>
-        public object[] DoString(string chunk, string chunkName = "chunk", LuaTable env = null)
+        public object[] DoString(string chunk)
         {
             int oldTop = LuaDLL.Lua.lua_gettop(L);
             int errFunc = LuaDLL.Lua.load_error_func(L, errorFuncRef);
-            if (state.LoadBuffer(Encoding.UTF8.GetBytes(chunk), chunkName) != LuaStatus.OK)
+            if (state.LoadBuffer(Encoding.UTF8.GetBytes(chunk), "chunk") != LuaStatus.OK)
             {
                 ThrowExceptionFromError(oldTop);
-            }
-            if (env != null)
-            {
-                env.push(L);
-                LuaDLL.Lua.lua_setfenv(L, -2);
             }
             if (LuaDLL.Lua.lua_pcall(L, 0, -1, errFunc) != 0)
             {

@@ -191,8 +191,6 @@ namespace UnityEngine.AddressableAssets
                     return typeof(Sprite);
                 case "texture":
                     return typeof(Texture);
-                case "audio":
-                    return typeof(AudioClip);
                 default:
                     return typeof(Object);
             }
@@ -238,9 +236,6 @@ namespace UnityEngine.AddressableAssets
                     case "texture":
                         asset = new Texture();
                         break;
-                    case "audio":
-                        asset = new AudioClip();
-                        break;
                     default:
                         asset = new Sprite();
                         break;
@@ -280,10 +275,6 @@ namespace UnityEngine.AddressableAssets
         static GameObject BuildNode(string name, JsonElement node)
         {
             var go = new GameObject(node.TryGetProperty("name", out var n) ? n.GetString() : name);
-            if (node.TryGetProperty("active", out var active))
-            {
-                go.activeSelfValue = active.GetBoolean();
-            }
             if (node.TryGetProperty("components", out var components))
             {
                 foreach (var component in components.EnumerateArray())

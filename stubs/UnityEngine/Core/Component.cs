@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour, with coroutines.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -30,16 +29,6 @@ namespace UnityEngine
             return gameObjectValue.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObjectValue.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObjectValue.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return gameObjectValue.GetComponentInChildren<T>(includeInactive);
@@ -48,11 +37,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return gameObjectValue.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObjectValue.SendMessage(methodName, value);
         }
     }
 
@@ -116,15 +100,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine coroutine)
-        {
-            if (coroutine != null)
-            {
-                coroutine.done = true;
-                coroutines.Remove(coroutine);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var coroutine in coroutines)
@@ -150,8 +125,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A running routine: null waits a frame, WaitForSeconds waits scaled time, a nested Coroutine
-    /// waits for its end.
+    /// A running routine: null waits a frame, WaitForSeconds waits scaled time.
     /// </summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -160,7 +134,6 @@ namespace UnityEngine
         internal bool done;
         float resumeTime;
         int resumeFrame;
-        Coroutine waitFor;
 
         internal Coroutine(IEnumerator routine, MonoBehaviour owner)
         {
@@ -170,7 +143,7 @@ namespace UnityEngine
 
         internal void Tick()
         {
-            if (done || Time.time < resumeTime || Time.frameCount < resumeFrame || waitFor != null && !waitFor.done)
+            if (done || Time.time < resumeTime || Time.frameCount < resumeFrame)
             {
                 return;
             }
@@ -179,7 +152,6 @@ namespace UnityEngine
 
         internal void Step()
         {
-            waitFor = null;
             if (!routine.MoveNext())
             {
                 done = true;
@@ -190,12 +162,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds wait:
                     resumeTime = Time.time + wait.seconds;
-                    break;
-                case Coroutine nested:
-                    waitFor = nested;
-                    break;
-                case IEnumerator nestedRoutine:
-                    waitFor = owner.StartCoroutine(nestedRoutine);
                     break;
                 default:
                     resumeFrame = Time.frameCount + 1;

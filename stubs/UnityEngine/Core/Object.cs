@@ -87,11 +87,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null);
-        }
-
         /// <summary>
         /// Clones the whole hierarchy of a GameObject or of a component's object, and returns the
         /// clone or the clone's matching component. References inside the hierarchy point at the

@@ -13,24 +13,18 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset = 0,
         Linear = 1,
         OutQuad = 6,
     }
 
     public enum PathType
     {
-        Linear = 0,
-        CatmullRom = 1,
         CubicBezier = 2,
     }
 
     public enum PathMode
     {
-        Ignore = 0,
         Full3D = 1,
-        TopDown2D = 2,
-        Sidescroller2D = 3,
     }
 
     public abstract class Tween
@@ -244,31 +238,24 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// For CubicBezier each segment is given as its end point, then its first and second
+        /// A cubic bezier path: each segment is given as its end point, then its first and second
         /// control points; the path starts at the current position.
         /// </summary>
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10)
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             Vector3 start = Vector3.zero;
             return new Tweener(target, duration, () => start = target.position, t =>
             {
-                int segments = pathType == PathType.CubicBezier ? path.Length / 3 : path.Length;
+                int segments = path.Length / 3;
                 float scaled = t * segments;
                 int i = Mathf.Clamp((int)scaled, 0, segments - 1);
                 float u = scaled - i;
-                if (pathType == PathType.CubicBezier)
-                {
-                    Vector3 p0 = i == 0 ? start : path[i * 3 - 3];
-                    Vector3 c1 = path[i * 3 + 1];
-                    Vector3 c2 = path[i * 3 + 2];
-                    Vector3 p1 = path[i * 3];
-                    float v = 1 - u;
-                    target.position = v * v * v * p0 + 3 * v * v * u * c1 + 3 * v * u * u * c2 + u * u * u * p1;
-                }
-                else
-                {
-                    target.position = Vector3.Lerp(i == 0 ? start : path[i - 1], path[i], u);
-                }
+                Vector3 p0 = i == 0 ? start : path[i * 3 - 3];
+                Vector3 c1 = path[i * 3 + 1];
+                Vector3 c2 = path[i * 3 + 2];
+                Vector3 p1 = path[i * 3];
+                float v = 1 - u;
+                target.position = v * v * v * p0 + 3 * v * v * u * c1 + 3 * v * u * u * c2 + u * u * u * p1;
             }).Play();
         }
     }

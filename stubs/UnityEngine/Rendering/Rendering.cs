@@ -124,7 +124,6 @@ namespace UnityEngine
     public enum QueueMode
     {
         CompleteOthers = 0,
-        PlayNow = 2,
     }
 
     public class AnimationState
@@ -143,7 +142,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         string playing;
-        string queued;
 
         public AnimationState this[string name]
         {
@@ -175,12 +173,13 @@ namespace UnityEngine
         public void CrossFade(string animation, float fadeLength)
         {
             playing = animation;
-            queued = null;
         }
 
+        /// <summary>
+        /// Clips have no length here, so the one playing never ends and a queued one never starts.
+        /// </summary>
         public void CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
         {
-            queued = animation;
         }
     }
 

@@ -1,6 +1,5 @@
 // Stand-in for Unity's scene loading: scenes are not files; loading one destroys what was not kept
-// with DontDestroyOnLoad and raises sceneLoaded, where the host builds the scene's objects.
-using UnityEngine.Events;
+// with DontDestroyOnLoad, and the host builds the scene's objects.
 
 namespace UnityEngine.SceneManagement
 {
@@ -9,17 +8,9 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1,
-    }
-
     public static class SceneManager
     {
         static Scene active;
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene()
         {
@@ -37,7 +28,6 @@ namespace UnityEngine.SceneManagement
             }
             PlayerLoop.DestroyPending();
             active = new Scene { name = sceneName };
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
     }
 }

@@ -147,10 +147,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        float minValueValue;
-        [SerializeField]
-        float maxValueValue = 1f;
-        [SerializeField]
         float valueValue;
         [SerializeField]
         SliderEvent onValueChangedValue = new SliderEvent();
@@ -161,14 +157,14 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Kept in its range, 0..1 unless set otherwise in the scene.
+        /// Kept in 0..1.
         /// </summary>
         public float value
         {
             get { return valueValue; }
             set
             {
-                float clamped = Mathf.Clamp(value, minValueValue, maxValueValue);
+                float clamped = Mathf.Clamp01(value);
                 if (valueValue != clamped)
                 {
                     valueValue = clamped;
