@@ -94,6 +94,9 @@ public class BattleBuffTests
         var pos = boss.Pos;
         Assert.True(anim.IsPlaying("stand"));
         Assert.NotNull(boss.view.transform.Find("_headPoint/eff_stun"));
+        // An attack clip queues the return to stand.
+        knight.view.PlayAnim("attack");
+        Assert.True(knight.view.GetComponent<Animation>().IsPlaying("stand"));
 
         scene.Run(0.6f);
         boss.buffMgr.AddBuff(knight, SkillBuff(1101, 1));

@@ -176,10 +176,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Clips have no length here, so the one playing never ends and a queued one never starts.
+        /// Blank clips have no length, so the ones playing have already ended and the queued one
+        /// starts at once.
         /// </summary>
         public void CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
         {
+            playing = animation;
         }
     }
 
