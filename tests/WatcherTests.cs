@@ -104,11 +104,16 @@ public class WatcherTests : IDisposable
         group.OnModelChanged(1);
         Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => group.transform.GetChild(i).gameObject.activeSelf));
         group.DestroyUnusedChild = true;
-        group.OnModelChanged(1);
+        group.OnModelChanged(4);
+        group.OnModelChanged(2);
+        PlayerLoop.Frame(0.1f);
+        Assert.Equal(2, group.transform.childCount);
+        group.OnModelChanged(0);
         PlayerLoop.Frame(0.1f);
         Assert.Equal(1, group.transform.childCount);
-        group.OnModelChanged(0);
         Assert.False(group.transform.GetChild(0).gameObject.activeSelf);
+        group.OnModelChanged(1);
+        Assert.True(group.transform.GetChild(0).gameObject.activeSelf);
     }
 
     [Fact]

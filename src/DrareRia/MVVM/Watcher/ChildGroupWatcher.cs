@@ -26,8 +26,8 @@ namespace DrareRia.MVVM.Watcher
             for (int index = childCount - 1; index >= value; index--)
             {
                 var child = this.transform.GetChild(index);
-                // With a single child, that child is only hidden.
-                if (DestroyUnusedChild && this.transform.childCount > 1)
+                // Child 0, the template, is only hidden.
+                if (DestroyUnusedChild && index > 0)
                 {
                     Destroy(child.gameObject);
                 }
