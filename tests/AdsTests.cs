@@ -195,7 +195,11 @@ public class AdsTests : IDisposable
 
         Click(scene.nextSceneBtn);
         Assert.Equal("RewardedAdScene2", SceneManager.GetActiveScene().name);
-        Click(BuildScene1().backBtn);
+        // The bridge is kept across the load, so a video still pays out in the next scene.
+        var next = BuildScene1();
+        Click(next.showVideoAdBtn);
+        Assert.Equal("You get your reward for the video ad", next.tips.text);
+        Click(next.backBtn);
         Assert.Equal("InterstitialAdScene", SceneManager.GetActiveScene().name);
     }
 

@@ -80,6 +80,10 @@ public class BattleCommandTests
             Assert.DoesNotContain(At(3, -2), p);
             Assert.Equal(At(3, -8), p.Last());
         });
+        // With a tower on (2,-3) too, the route from (0,0) goes round by (5,0), the fewest turns.
+        scene.Build(2, 101, 2, -3);
+        Assert.Equal(0, agent.TryMoveTower(0, At(3, -2), true));
+        Assert.Contains(agent.GetMapPaths(), p => p[0] == At(0, 0) && p.Contains(At(5, 0)));
         Assert.Empty(scene.Errors);
     }
 

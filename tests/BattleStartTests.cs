@@ -15,7 +15,14 @@ public class BattleStartTests
         Assert.Equal(new[] { new Vector2Int(0, 0), new Vector2Int(6, 0) }, routes.Select(r => r[0]).OrderBy(c => c.x));
         Assert.All(routes, r => Assert.Equal(new Vector2Int(3, -8), r.Last()));
 
-        scene.Run(6);
+        // An orc too, whose steps overrun the corner at (3,0).
+        scene.Battle.actions.SpawnMonster(3, Vector2.zero, scene.Battle.map.paths[Vector2Int.zero]);
+        for (int frame = 0; frame < 180; frame++)
+        {
+            PlayerLoop.Frame(BattleScene.FrameTime);
+            // Monsters keep to the routes' lines, past the corners too.
+            Assert.All(scene.Battle.monsters, m => Assert.True(System.MathF.Abs(m.Pos.x - System.MathF.Round(m.Pos.x)) < 0.001f || System.MathF.Abs(m.Pos.z - System.MathF.Round(m.Pos.z)) < 0.001f));
+        }
         var monsters = scene.Battle.monsters.Cast<Monster>().ToList();
         Assert.True(monsters.Count >= 2);
         Assert.Equal(2, monsters.Select(m => m.path).Distinct().Count());

@@ -70,11 +70,11 @@ namespace TDBattle
             var absSpeed = monster.spd * BattleDefine.FrameLen;
             float sqrSpeed = absSpeed * absSpeed;
             // Compares squared lengths so no square root is needed. True when this frame's step
-            // reaches or passes the target.
+            // reaches or passes the target, and then the step ends on the target.
             if (sqrSpeed >= sqrFrameDist)
             {
 
-                monster.Pos = targetPos;
+                absSpeed = frameDistance;
 
                 hasMoveTarget = false;
 

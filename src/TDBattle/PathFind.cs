@@ -229,21 +229,24 @@ namespace TDBattle
                         continue;
                     }
 
-                    if (IsInList(neighbor, openList) == false)
+                    // A cell already open is updated on its stored node, not on this new copy.
+                    Point node = openList.Find(neighbor.Equals);
+                    if (node == null)
                     {
-                        openList.Add(neighbor);
+                        node = neighbor;
+                        openList.Add(node);
                     }
 
-                    int g2 = GValue(pt, neighbor);
+                    int g2 = GValue(pt, node);
 
-                    if (neighbor.g > pt.g + g2)
+                    if (node.g > pt.g + g2)
                     {
-                        neighbor.parent = pt;
-                        neighbor.g = pt.g + g2;
+                        node.parent = pt;
+                        node.g = pt.g + g2;
                         // h depends only on the cell, so it is computed once and kept on later
                         // cost updates.
-                        neighbor.h = neighbor.h == -1 ? Heuristic(neighbor, ePoint) : neighbor.h;
-                        neighbor.f = neighbor.g + neighbor.h;
+                        node.h = node.h == -1 ? Heuristic(node, ePoint) : node.h;
+                        node.f = node.g + node.h;
                     }
                 }
 

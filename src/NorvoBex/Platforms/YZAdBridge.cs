@@ -21,11 +21,9 @@ namespace NorvoBex.Platforms
         void Awake()
         {
             // The dictionaries exist only on the Midavan channel, so the callback and Register
-            // methods throw elsewhere.
-            if(Setting.Channeltype == PlatformType.Midavan) {
-                // Instance is set here first, so the check below sees itself and does not call
-                // DontDestroyOnLoad on this channel.
-                Instance = this;
+            // methods throw elsewhere. Only the first bridge sets up; the check below keeps it
+            // across scene loads and destroys a later copy.
+            if(Setting.Channeltype == PlatformType.Midavan && Instance == null) {
                 adLoadedActions = new Dictionary<int, Action>();
                 adRewardedActions = new Dictionary<int, Action>();
                 adClosedActions = new Dictionary<int, Action>();
