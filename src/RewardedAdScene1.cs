@@ -81,14 +81,13 @@ public class RewardedAdScene1 : MonoBehaviour
 
     void LoadVideoAd()
     {
-        // This call and the IsLoaded check in ShowVideoAd do not test rewardAd for null, unlike
-        // initRewardAd.
-        rewardAd.LoadAd();
+        // Without an ad object nothing is loaded, and ShowVideoAd shows the no-video tip.
+        rewardAd?.LoadAd();
     }
 
     void ShowVideoAd()
     {
-        if (rewardAd.IsLoaded())
+        if (rewardAd != null && rewardAd.IsLoaded())
         {
             rewardAd.ShowAd();
         } else

@@ -74,9 +74,14 @@ public class BattleBuffTests
         scene.Battle.Update();
         Assert.Equal(0.336f * BattleDefine.FrameLen, slime.moveDist - moved, 4);
         Assert.Equal(BattleFunc.ToColor("6080FFFF"), Tint(slime));
+        // Poison's green (priority 2) joins the blue and stays once the speed buffs end.
+        buffs.AddBuff(archmage, SkillBuff(1003, 1));
+        Assert.Equal(BattleFunc.ToColor("60FF60FF"), Tint(slime));
 
         scene.Run(2.5f);
         Assert.Equal(1.5f, slime.spd);
+        Assert.Equal(BattleFunc.ToColor("60FF60FF"), Tint(slime));
+        scene.Run(1);
         Assert.Equal(Color.white, Tint(slime));
     }
 

@@ -41,6 +41,11 @@ public class TableTests
         Assert.Equal(new List<BigInteger> { 10, 25, 60, 150 }, config.GetTowerUpgradeByLevel(1).MLevels);
     }
 
+    class ArrayCfg
+    {
+        public BuffAttr[] buffAttrs;
+    }
+
     [Fact]
     public void SkillConfigsLoadWithVariablesOnTheirBlackboard()
     {
@@ -54,6 +59,10 @@ public class TableTests
         Assert.Equal(-0.2f, slow.buffAttrs[0].value.GetFloatValue());
         var variables = new[] { active.cd, active.randomRate, active.targetFinder.findArgs.range, slow.duration };
         Assert.All(variables, v => Assert.Same(active.blackboard, v.BlackboardV));
+        // An array field is walked by its element type.
+        var arrayCfg = new ArrayCfg { buffAttrs = new[] { new BuffAttr { value = new Variable() } } };
+        Util.SetVariableBlackboard(arrayCfg, Util.CacheType(typeof(ArrayCfg), typeof(Variable)), active.blackboard);
+        Assert.Same(active.blackboard, arrayCfg.buffAttrs[0].value.BlackboardV);
 
         var passive = Config.Instance.GetSkillById(2001).PassiveSkillCfg;
         Assert.Equal(SkillActionType.Focus, passive.skillActions[0].actionType);

@@ -131,14 +131,19 @@ public class WatcherTests : IDisposable
         PlayerLoop.Frame(0.1f);
         Assert.Equal("gem", image.Target.sprite.name);
         Assert.Single(errors);
+        // A change made while a load is pending wins over it.
+        image.OnModelChanged("coin");
         image.OnModelChanged("");
+        PlayerLoop.Frame(0.1f);
         Assert.Null(image.Target.sprite);
 
         var raw = Add<RawImageWatcher>();
         raw.OnModelChanged("bg_main");
         PlayerLoop.Frame(0.1f);
         Assert.Equal("bg_main", raw.Target.texture.name);
+        raw.OnModelChanged("bg_main");
         raw.OnModelChanged(null);
+        PlayerLoop.Frame(0.1f);
         Assert.Null(raw.Target.texture);
     }
 

@@ -83,12 +83,12 @@ namespace FusionAd
 
         public void LoadAd()
         {
-            rewardAd.LoadAd();
+            rewardAd?.LoadAd();
         }
 
         public void OnButtonClick()
         {
-            if (rewardAd.IsLoaded())
+            if (rewardAd != null && rewardAd.IsLoaded())
             {
                 rewardAd.ShowAd();
             }

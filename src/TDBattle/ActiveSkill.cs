@@ -107,7 +107,7 @@ namespace TDBattle
             }
 
             //历史存储目标是否有效，无效则查找一次
-            if (!CheckTarget(targets, activeSkillCfg.targetFinder))
+            if (!CheckTarget(ref targets, activeSkillCfg.targetFinder))
             {
                 // Searches all battle monsters, capped at the finder's count.
                 targets = FindTarget(activeSkillCfg.targetFinder, battle.monsters);
@@ -116,9 +116,9 @@ namespace TDBattle
             return targets.Count > 0;
         }
 
-        bool CheckTarget(List<Unit> targets, TargetFinder targetFinder)
+        bool CheckTarget(ref List<Unit> targets, TargetFinder targetFinder)
         {
-            // Removes dead units in place from the caller's list.
+            // Removes dead units in place from the caller's list, which then takes the trimmed one.
             targets.RemoveAll((u) => u.IsDead);
 
             int count = targetFinder.findArgs.count.GetIntValue();
@@ -332,9 +332,9 @@ namespace TDBattle
         {
             if (skillActionCfg.targetFinder.findTargetType == FindTargetType.Find)
             {
-                // Centers on the skill's first target and throws if that list is empty. The search
-                // does not check tower target flags.
-                targets = FindTarget(skillActionCfg.targetFinder, activeSkill.targets[0], battle.monsters);
+                // Centers on the first of the given targets: the skill's own for a Start action,
+                // the unit hit for a bullet hit. The search does not check tower target flags.
+                targets = FindTarget(skillActionCfg.targetFinder, targets[0], battle.monsters);
             }
 
 

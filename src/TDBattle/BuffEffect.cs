@@ -140,9 +140,11 @@ namespace TDBattle
                 }
             }
 
+            // A removed color resets the view to white, so the colors that stay are set again.
+            var colorRemoved = effectInfos.Exists(eff => eff.effectType == EffectType.SetColor);
             foreach (var newEff in newEffs)
             {
-                if (!oldEffs.Contains(newEff))
+                if (!oldEffs.Contains(newEff) || colorRemoved && newEff.effectType == EffectType.SetColor)
                 {
                     var eff = new EffectInfo(newEff) {effState = EffectState.Add};
                     effectInfos.Add(eff);
@@ -159,9 +161,8 @@ namespace TDBattle
                 switch (effectInfo.effectType)
                 {
                     case EffectType.SetColor:
-                        // Removing a color resets it to white instead of restoring any earlier
-                        // color. The order of entries in the list therefore decides the final
-                        // color.
+                        // Removing a color resets it to white; Diff lists the colors that stay
+                        // after it, so the order of entries in the list decides the final color.
                         unitView.SetColor(effectInfo.effState == EffectState.Add ? effectInfo.color : Color.white);
                         break;
                     case EffectType.AttachModel:

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DrareRia;
 using DrareRia.Audio;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace TDBattle
@@ -57,13 +58,17 @@ namespace TDBattle
                 {
                     Debug.LogErrorFormat("addressables loadasset:{0} failed : {1}", (object) poolName,
                         (object) handle.OperationException.Message);
+                    Addressables.Release(handle);
                     return;
                 }
                 
                 // Several requests can arrive before a load finishes, and each starts its own
-                // load. The first to complete creates the pool, and later completions are dropped.
+                // load. The first to complete creates the pool, and later ones are released.
                 if (p.poolDictionary.ContainsKey(poolName))
+                {
+                    Addressables.Release(handle.Result);
                     return;
+                }
 
                 var precache = handle.Result;
                 // The pool is keyed by the loaded object's name, so later requests find it only if

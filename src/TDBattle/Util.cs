@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.ResourceManagement.AsyncOperations;
@@ -113,9 +114,10 @@ namespace TDBattle
                         var iterateType = item.FieldType;
                         if (IsCollectionType(iterateType))
                         {
-                            // Treats the collection's first generic argument as its element type,
-                            // so non-generic collections such as arrays throw here.
-                            iterateType = item.FieldType.GenericTypeArguments[0];
+                            // An array's element type, else the collection's first generic
+                            // argument; a non-generic collection's elements are walked as object.
+                            iterateType = item.FieldType.IsArray ? item.FieldType.GetElementType()
+                                : item.FieldType.GenericTypeArguments.FirstOrDefault() ?? typeof(object);
                         }
                         needCache = CacheType(iterateType, cacheType, tree);
                     }

@@ -67,12 +67,12 @@ namespace DrareRia.Audio
             try
             {
                 var content = File.ReadAllText(path);
-                var luaEnv = new LuaEnv();
+                // Disposed on leaving the block, also when the file fails to run or read.
+                using var luaEnv = new LuaEnv();
                 var data = luaEnv.DoString(content)[0] as LuaTable;
 
                 IsBgmOn = data.GetInPath<bool>("audio.bgm");
                 IsSoundOn = data.GetInPath<bool>("audio.sound");
-                luaEnv.Dispose();
             }
             catch (System.Exception e)
             {

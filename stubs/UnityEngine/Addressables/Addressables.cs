@@ -312,13 +312,12 @@ namespace UnityEngine.AddressableAssets
     }
 
     /// <summary>
-    /// An address, and the name of a sub-object (a sprite of an atlas) to load from it.
+    /// The address of an asset, such as a sprite atlas.
     /// </summary>
     [Serializable]
     public class AssetReference
     {
         public string AssetGUID;
-        public string SubObjectName;
 
         public AssetReference()
         {
@@ -327,11 +326,6 @@ namespace UnityEngine.AddressableAssets
         public AssetReference(string guid)
         {
             AssetGUID = guid;
-        }
-
-        public AsyncOperationHandle<TObject> LoadAssetAsync<TObject>()
-        {
-            return Addressables.LoadAssetAsync<TObject>(string.IsNullOrEmpty(SubObjectName) ? AssetGUID : AssetGUID + "[" + SubObjectName + "]");
         }
     }
 }

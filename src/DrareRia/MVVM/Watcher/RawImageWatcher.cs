@@ -9,28 +9,38 @@ namespace DrareRia.MVVM.Watcher
     public class RawImageWatcher : ComponentWatcher<RawImage>, INotifyModelChanged<string>
     {
         bool shouldRelease_;
+        /// <summary>
+        /// The latest load: only its texture is shown.
+        /// </summary>
+        AsyncOperationHandle<Texture> loading_;
 
         public void OnModelChanged(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
+                loading_ = default;
                 ReleaseAsset();
                 Target.texture = default;
                 return;
             }
 
             // value is an Addressables address. Empty clears the texture.
-            Addressables.LoadAssetAsync<Texture>(value).Completed += OnLoadTextureCompleted;
+            loading_ = Addressables.LoadAssetAsync<Texture>(value);
+            loading_.Completed += OnLoadTextureCompleted;
         }
 
         void OnLoadTextureCompleted(AsyncOperationHandle<Texture> handle)
         {
-            // A failed load keeps the current texture.
-            if (handle.Status != AsyncOperationStatus.Succeeded) return;
+            // A failed load keeps the current texture and releases its handle.
+            if (handle.Status != AsyncOperationStatus.Succeeded)
+            {
+                Addressables.Release(handle);
+                return;
+            }
 
-            // Unity's bool check is false once this component is destroyed, and the result is then
-            // released immediately.
-            if (this)
+            // Unity's bool check is false once this component is destroyed, and a load that a
+            // later change overtook is not shown. The result is then released immediately.
+            if (this && handle.Equals(loading_))
             {
                 ReleaseAsset();
                 Target.texture = handle.Result;
