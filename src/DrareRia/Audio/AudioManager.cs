@@ -67,7 +67,7 @@ namespace DrareRia.Audio
             try
             {
                 var content = File.ReadAllText(path);
-                // Disposed on leaving the block, also when the file fails to run or read.
+                // Disposed on leaving the block, also when the chunk fails or returns no table.
                 using var luaEnv = new LuaEnv();
                 var data = luaEnv.DoString(content)[0] as LuaTable;
 
