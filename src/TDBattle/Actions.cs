@@ -125,11 +125,10 @@ namespace TDBattle
             {
                 battle.battleEvent.DispatchKillEnemy();
                 // Rates go through thousandths to stay in BigInteger. Example: gold 100, rate 0.5,
-                // double 2 gives 100*1500*2/1000 = 300. A fractional buffDoubleGold is truncated
-                // by the cast.
+                // double 2 gives 100*1500*2/1000 = 300.
                 battle.battleEvent.DispatchAddGoldEvent(monster.gold *
                                                         new System.Numerics.BigInteger((1 + battle.battleProperty.runeMonsterDropMoreGoldRate) *
-                                                            1000f) * (System.Numerics.BigInteger) battle.battleProperty.buffDoubleGold / 1000);
+                                                            1000f) * battle.battleProperty.buffDoubleGold / 1000);
                 var flyPos = monster.Pos;
                 flyPos.y = 12;
                 var goldPos = battle.battleInfo.goldPosition;

@@ -410,8 +410,8 @@ namespace TDBattle
 
             // Scaled by 1000 to multiply in BigInteger. Example: power 200, rate 0.5, crit 1.5
             // gives 200*500*1500/1000/1000 = 150. Decimals past three places are dropped.
-            var res = tower.AttackPower * new BigInteger(rate * 1000) * new BigInteger(critValue * 1000) / 1000 / 1000;
-            target.ChangeLife(-res, isCrit);
+            var damage = tower.AttackPower * new BigInteger(rate * 1000) * new BigInteger(critValue * 1000) / 1000 / 1000;
+            target.ChangeLife(-damage, isCrit);
         }
 
         void AddBuff(Unit target, BuffArgs buffArgs)

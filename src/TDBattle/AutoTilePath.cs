@@ -70,26 +70,26 @@ namespace TDBattle
                     // E.g. arriving from the left and leaving downward gives Left | Down = 6
                     // (LeftDown).
                     Dir all = lastDir | nextDir;
-                    Tile add = null;
-                    if (!pathViews.TryGetValue(path.path[i], out add))
+                    Tile tile = null;
+                    if (!pathViews.TryGetValue(path.path[i], out tile))
                     {
-                        add = new Tile();
-                        pathViews.Add(path.path[i], add);
+                        tile = new Tile();
+                        pathViews.Add(path.path[i], tile);
                     }
                     else
                     {
                         // An existing cell's old piece is returned to the pool before the merged
                         // piece replaces it.
-                        EzPool.Despawn(add.go);
-                        all = add.value | all;
+                        EzPool.Despawn(tile.go);
+                        all = tile.value | all;
                     }
-                    all = add.value | all;
-                    add.value = all;
+                    all = tile.value | all;
+                    tile.value = all;
                     // Throws if the merged bits have no entry in tileSets; single-direction values
                     // such as Up alone have none.
                     string name = string.Format("road_{0}_{1}", style, tileSets[all].objs[Random.Range(0, tileSets[all].objs.Count)]);
                     // Tiles sit at y = -4; grid x maps to world x and grid y to world z.
-                    add.go = EzPool.Spawn(name, root, new Vector3(path.path[i].x, -4, path.path[i].y));
+                    tile.go = EzPool.Spawn(name, root, new Vector3(path.path[i].x, -4, path.path[i].y));
                 }
             }
         }

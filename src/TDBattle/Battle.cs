@@ -50,11 +50,11 @@ namespace TDBattle
                 float max = 0;
                 foreach (var item in monsters)
                 {
-                    Monster m1 = item as Monster;
-                    Vector2Int pos = BattleFunc.GetGridPos(m1.Pos.x, m1.Pos.z);
-                    for (int i = 0, c = m1.path.path.Count; i < c; i++)
+                    Monster monster = item as Monster;
+                    Vector2Int pos = BattleFunc.GetGridPos(monster.Pos.x, monster.Pos.z);
+                    for (int i = 0, c = monster.path.path.Count; i < c; i++)
                     {
-                        if (pos == m1.path.path[i])
+                        if (pos == monster.path.path[i])
                         {
                             // E.g. standing on point 15 of a 20-point path gives 0.75.
                             float dist = ((float)i) / c;
@@ -80,8 +80,7 @@ namespace TDBattle
             {
                 monsters.Sort((a, b) =>
                 {
-                    Monster m1 = (Monster)a;
-                    return ((Monster)b).moveDist.CompareTo(m1.moveDist);
+                    return ((Monster)b).moveDist.CompareTo(((Monster)a).moveDist);
                 });
             }
         }
@@ -242,11 +241,10 @@ namespace TDBattle
         /// </summary>
         public void UpdateView(float interpolation)
         {
-            float t = interpolation;
             for (int i = 0; i < moveUnits.Count; i++)
             {
-                var obj = moveUnits[i];
-                obj.SetViewPos(Vector3.Lerp(obj.LastPos, obj.Pos, t));
+                var mover = moveUnits[i];
+                mover.SetViewPos(Vector3.Lerp(mover.LastPos, mover.Pos, interpolation));
             }
         }
 
@@ -273,16 +271,16 @@ namespace TDBattle
         /// </summary>
         public Dictionary<Vector2Int, bool> GetTowerData()
         {
-            Dictionary<Vector2Int, bool> map = new Dictionary<Vector2Int, bool>();
+            Dictionary<Vector2Int, bool> towerCells = new Dictionary<Vector2Int, bool>();
             for (int i = 0; i < towers.Count; i++)
             {
                 Vector2Int gridPos = (towers[i] as Tower).gridPos;
-                if (!map.ContainsKey(gridPos))
+                if (!towerCells.ContainsKey(gridPos))
                 {
-                    map.Add(gridPos, true);
+                    towerCells.Add(gridPos, true);
                 }
             }
-            return map;
+            return towerCells;
         }
         public void AddTower(Tower tower)
         {

@@ -82,8 +82,7 @@ namespace TDBattle
             int g = (colorInt & (0x00ff0000)) >> 16;
             int b = (colorInt & (0x0000ff00)) >> 8;
             int a = (colorInt & (0x000000ff));
-            Color ret = new Color(r / 255.0f, g / 255.0f, b / 255.0f, a / 255.0f);
-            return ret;
+            return new Color(r / 255.0f, g / 255.0f, b / 255.0f, a / 255.0f);
         }
     }
 }

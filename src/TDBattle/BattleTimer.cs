@@ -100,14 +100,14 @@ namespace TDBattle
         {
             // The delay is truncated to whole frames. Anything shorter than one frame becomes 0
             // and then 1 tick.
-            uint timeOut = (uint)(time / BattleDefine.FrameLen);
-            return AddTimer(timeOut, callback, userData);
+            uint ticks = (uint)(time / BattleDefine.FrameLen);
+            return AddTimer(ticks, callback, userData);
         }
 
         public TimerNode TimeOut(float time, OnTimeOut callback)
         {
-            uint timeOut = (uint)(time / BattleDefine.FrameLen);
-            return AddTimer(timeOut, callback);
+            uint ticks = (uint)(time / BattleDefine.FrameLen);
+            return AddTimer(ticks, callback);
         }
 
         private void AddTimerNode(TimerNode node)
@@ -126,17 +126,17 @@ namespace TDBattle
             }
             else
             {
-                var level = TimeNearShift;
+                var shift = TimeNearShift;
                 for (var i = 0; i < 4; i++)
                 {
-                    var num = (1 << (level + TimeLevelShift)) - 1;
-                    if ((expireTick | num) == (index | num))
+                    var mask = (1 << (shift + TimeLevelShift)) - 1;
+                    if ((expireTick | mask) == (index | mask))
                     {
-                        levelTimerNodes[i][(expireTick >> level) & TimeLevelMask].AddLast(node);
+                        levelTimerNodes[i][(expireTick >> shift) & TimeLevelMask].AddLast(node);
                         break;
                     }
 
-                    level += TimeLevelShift;
+                    shift += TimeLevelShift;
                 }
             }
         }
@@ -144,36 +144,36 @@ namespace TDBattle
         private void TimerExecute()
         {
             uint idx = index & TimeNearMask;
-            LinkedList<TimerNode> node = nearTimerNodes[idx];
-            if (node.Count == 0)
+            LinkedList<TimerNode> nodes = nearTimerNodes[idx];
+            if (nodes.Count == 0)
                 return;
             // The slot is swapped for a fresh list before dispatch. A callback that adds a timer
             // for the same slot then lands in the new list and does not modify the list being
             // iterated.
             nearTimerNodes[idx] = new LinkedList<TimerNode>();
-            DispatchAll(node);
+            DispatchAll(nodes);
         }
 
         private void TimerShift()
         {
             index++;
-            uint mask = index;
-            uint idx = mask & TimeNearMask;
+            uint tick = index;
+            uint idx = tick & TimeNearMask;
             // Outer levels only cascade when the near wheel wraps, that is when the low 8 bits of
             // index become 0.
             if (idx != 0)
                 return;
 
-            mask >>= TimeNearShift;
+            tick >>= TimeNearShift;
 
             for (var i = 0; i < 4; i++)
             {
-                idx = mask & TimeLevelMask;
+                idx = tick & TimeLevelMask;
                 // A zero digit means this level wrapped too, so the check moves up to the next
                 // level. The first non-zero digit's slot is redistributed.
                 if (idx == 0)
                 {
-                    mask >>= TimeLevelShift;
+                    tick >>= TimeLevelShift;
                     continue;
                 }
 
@@ -208,7 +208,7 @@ namespace TDBattle
 
         private void DispatchAll(IEnumerable<TimerNode> timerNodes)
         {
-            int startTicks = timerNodes.Count();
+            int startCount = timerNodes.Count();
             foreach (var info in timerNodes)
             {
                 if (info.Callback != null)
@@ -222,7 +222,7 @@ namespace TDBattle
 
                 // The count is checked on every callback to detect the list being modified during
                 // dispatch.
-                if (timerNodes.Count() != startTicks)
+                if (timerNodes.Count() != startCount)
                 {
                     BattleLog.LogError("timer error");
                 }

@@ -12,7 +12,7 @@ namespace TDBattle
         public void Init(Battle battle)
         {
             this.battle = battle;
-            frameLen = (float)BattleDefine.FrameLen;
+            frameLen = BattleDefine.FrameLen;
         }
 
         private void Update()

@@ -96,47 +96,47 @@ namespace TDBattle
                         // Stun assumes its unit is a Monster, and AttackPower assumes a Tower. Any
                         // other unit type throws an invalid cast exception.
                         var monster = (Monster) unit;
-                        var buffAction = new BuffAction(this, buffAttr);
-                        buffAction.OnCreate = () =>
+                        var stunAction = new BuffAction(this, buffAttr);
+                        stunAction.OnCreate = () =>
                         {
                             // stun is a counter, so several overlapping stuns only resume running
                             // after the last one ends.
                             monster.stun++;
                             monster.view.PlayAnim("stand");
                         };
-                        buffAction.OnDestroy = () =>
+                        stunAction.OnDestroy = () =>
                         {
                             monster.stun--;
                             if (monster.stun <= 0)
                                 monster.view.PlayAnim("run");
                         };
-                        buffAction.Create();
-                        buffActions.Add(buffAction);
+                        stunAction.Create();
+                        buffActions.Add(stunAction);
                         break;
                     case BuffAttrType.AttackPower:
                         var tower = (Tower) unit;
                         var value =  buffAttr.value.GetFloatValue();
-                        var buffAction1 = new BuffAction(this, buffAttr);
-                        buffAction1.OnCreate = () =>
+                        var attackPowerAction = new BuffAction(this, buffAttr);
+                        attackPowerAction.OnCreate = () =>
                         {
                             tower.AttackPowerRate += value;
                         };
-                        buffAction1.OnAddOverlay = () =>
+                        attackPowerAction.OnAddOverlay = () =>
                         {
                             tower.AttackPowerRate += value;
                         };
-                        buffAction1.OnDestroy = () =>
+                        attackPowerAction.OnDestroy = () =>
                         {
                             // Removes every stacked copy at once, because overlayCount stacks were
                             // added in total.
                             tower.AttackPowerRate -= overlayCount * value;
                         };
-                        buffAction1.OnDecOverlay = () =>
+                        attackPowerAction.OnDecOverlay = () =>
                         {
                             tower.AttackPowerRate -= value;
                         };
-                        buffAction1.Create();
-                        buffActions.Add(buffAction1);
+                        attackPowerAction.Create();
+                        buffActions.Add(attackPowerAction);
                         break;
                 }
             }

@@ -66,8 +66,8 @@ namespace TDBattle
                 var otherHasHighPriority = false;
                 for (var j = i - 1; j >= 0; j--)
                 {
-                    var tmpEffectDefine = Config.Instance.GetEffectById(effectIds[j]);
-                    if (tmpEffectDefine.Type == effectDefine.Type && tmpEffectDefine.Priority > effectDefine.Priority)
+                    var otherEffectDefine = Config.Instance.GetEffectById(effectIds[j]);
+                    if (otherEffectDefine.Type == effectDefine.Type && otherEffectDefine.Priority > effectDefine.Priority)
                     {
                         otherHasHighPriority = true;
                         break;
@@ -178,8 +178,8 @@ namespace TDBattle
                         {
                             // The model is found by its child name, which Spawn set to effModel.
                             // Renaming the spawned object would break removal.
-                            var tr = unitView.GetAttachTr(effectInfo.attachPos).Find(effectInfo.effModel).gameObject;
-                            EzPool.Despawn(tr, unitView.unit.battle.poolRoot);
+                            var effectGo = unitView.GetAttachTr(effectInfo.attachPos).Find(effectInfo.effModel).gameObject;
+                            EzPool.Despawn(effectGo, unitView.unit.battle.poolRoot);
                         }
                         break;
                 }

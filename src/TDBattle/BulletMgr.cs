@@ -134,7 +134,7 @@ namespace TDBattle
             // A bullet is registered with both the movement list and this manager, so each side
             // handles its own cleanup of dead bullets.
             battle.moveUnits.Add(bullet);
-            bullets.Add((Bullet) bullet);
+            bullets.Add(bullet);
 
             return bullet;
         }
