@@ -4,7 +4,7 @@ namespace TDBattle
 {
     public class EffectSpawn : MonoBehaviour
     {
-        enum SpawanType
+        enum SpawnType
         {
             None,
             Follow,
@@ -22,20 +22,20 @@ namespace TDBattle
 
         public void Spawn(string effectName)
         {
-            Spawn(effectName, SpawanType.None);
+            Spawn(effectName, SpawnType.None);
         }
         
         public void SpawnFollow(string effectName)
         {
-            Spawn(effectName, SpawanType.Follow);
+            Spawn(effectName, SpawnType.Follow);
         }
 
         public void SpawnRotate(string effectName)
         {
-            Spawn(effectName, SpawanType.Rotate);
+            Spawn(effectName, SpawnType.Rotate);
         }
 
-        private void Spawn(string effectName, SpawanType type)
+        private void Spawn(string effectName, SpawnType type)
         {
             var go = EzPool.TrySpawn(effectName);
             if (go == null)
@@ -50,7 +50,7 @@ namespace TDBattle
             // put when this object moves.
             tr.position = transform.position;
 
-            if (type == SpawanType.Follow)
+            if (type == SpawnType.Follow)
             {
                 // Follow effects are parented and zeroed, so they move with this object at unit
                 // scale.
@@ -58,7 +58,7 @@ namespace TDBattle
                 tr.localPosition = Vector3.zero;
                 tr.localScale = Vector3.one;
             }
-            else if (type == SpawanType.Rotate)
+            else if (type == SpawnType.Rotate)
             {
                 if (rotateRoot != null)
                 {

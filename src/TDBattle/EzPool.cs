@@ -56,8 +56,8 @@ namespace TDBattle
             {
                 if (handle.Status != AsyncOperationStatus.Succeeded)
                 {
-                    Debug.LogErrorFormat("addressables loadasset:{0} failed : {1}", (object) poolName,
-                        (object) handle.OperationException.Message);
+                    Debug.LogErrorFormat("addressables loadasset:{0} failed : {1}", poolName,
+                        handle.OperationException.Message);
                     Addressables.Release(handle);
                     return;
                 }
@@ -70,10 +70,10 @@ namespace TDBattle
                     return;
                 }
 
-                var precache = handle.Result;
+                var prefab = handle.Result;
                 // The pool is keyed by the loaded object's name, so later requests find it only if
                 // that name equals poolName. It starts with size 0 and is not fixed.
-                AddPool(new PoolInfo(precache.name, precache, 0, false));
+                AddPool(new PoolInfo(prefab.name, prefab, 0, false));
             };
             
             return null;
@@ -111,9 +111,9 @@ namespace TDBattle
             instance.ReturnObjectToPool(go);
 
             // despawn children
-            var pos = go.GetComponentsInChildren<PoolObject>(true);
+            var poolObjects = go.GetComponentsInChildren<PoolObject>(true);
             // Pooled children still marked as not pooled are returned along with the parent.
-            foreach (var poolObject in pos)
+            foreach (var poolObject in poolObjects)
             {
                 if (poolObject.isPooled == false)
                     instance.ReturnObjectToPool(poolObject.gameObject);

@@ -22,17 +22,17 @@ namespace TDBattle
         {
             var buffArgs = skillActionCfg.buffArgs;
             var buffId = buffArgs.id;
-            var tmp = unit.normalAttack.targets;
+            var targets = unit.normalAttack.targets;
             // With no target, the remembered target is kept, so the streak survives an attack that
             // found nothing.
-            if (tmp.Count == 0)
+            if (targets.Count == 0)
             {
                 return;
             }
-            var t = tmp[0];
+            var firstTarget = targets[0];
             // The first attack on a new target only records it; the buff is added from the second
             // attack on.
-            if (target == t)
+            if (target == firstTarget)
             {
                 unit.buffMgr.AddBuff(unit, buffArgs);
             }
@@ -40,7 +40,7 @@ namespace TDBattle
             {
                 unit.buffMgr.RemoveBuff(buffId);
             }
-            target = t;
+            target = firstTarget;
         }
     }
 }

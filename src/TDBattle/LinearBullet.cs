@@ -12,8 +12,7 @@ public class LinearBullet : Bullet {
     public LinearBullet(Unit host, Unit target, ActiveSkill activeSkill, BulletDefine bulletDefine) : base(host, target, activeSkill, bulletDefine) {
         spd = bulletDefine.BulletParam.Speed;
 
-        float len = bulletDefine.BulletParam.FlyDist;
-        var v = Pos;
+        float flyDist = bulletDefine.BulletParam.FlyDist;
 
         // Aim is flattened to the bullet's height so the direction is horizontal before extending
         // it.
@@ -21,29 +20,28 @@ public class LinearBullet : Bullet {
         flyDir = (targetPos - Pos).normalized;
         // The end point lies FlyDist along the aim, past the target, so the bullet keeps flying
         // after reaching it.
-        targetPos = Pos + flyDir * len;
+        targetPos = Pos + flyDir * flyDist;
         // Forcing y to zero tilts the path toward the ground, so flyDir is normalized again.
         targetPos.y = 0;
         flyDir = (targetPos - Pos).normalized;
         bulletGo = EzPool.Spawn(bulletDefine.BulletModel, battle.poolRoot, host.Pos);
         Util.SetChildrenLayer(bulletGo, BattleLayer.battle);
-        Pos = v = host.Pos;
-        LastPos = v;
+        LastPos = Pos = host.Pos;
     }
 
     public override void Update() {
         if (IsDead) return;
-        float speed = BattleDefine.FrameLen*spd;
-        float len2 = Vector3.SqrMagnitude(targetPos - Pos);
+        float stepDist = BattleDefine.FrameLen*spd;
+        float sqrDistToEnd = Vector3.SqrMagnitude(targetPos - Pos);
 
         // Comparing squared lengths avoids a square root; a step that would overshoot snaps to the
         // end and dies, yet still checks hits this frame.
-        if(speed*speed >= len2) {
+        if(stepDist*stepDist >= sqrDistToEnd) {
             Pos = targetPos;
             Destroy();
         } else {
-            var dist = speed * flyDir;
-            Pos = Pos + dist;
+            var step = stepDist * flyDir;
+            Pos = Pos + step;
         }
 
         var hittedTargets = FindTarget(BattleFunc.ToVector2(Pos), battle.monsters);
@@ -61,24 +59,24 @@ public class LinearBullet : Bullet {
         }
     }
 
-    private List<Unit> FindTarget(Vector2 center, List<Unit> targets) {
+    private List<Unit> FindTarget(Vector2 center, List<Unit> candidates) {
         float r = bulletDefine.BulletParam.R;
-        List<Unit> tmp = new List<Unit>();
+        List<Unit> hits = new List<Unit>();
         int max = 100;
-        for(int i = 0; i < targets.Count; i++) {
-            if(targets[i].IsDead) continue;
-            var dist = Vector2.SqrMagnitude(center - BattleFunc.ToVector2(targets[i].Pos));
+        for(int i = 0; i < candidates.Count; i++) {
+            if(candidates[i].IsDead) continue;
+            var dist = Vector2.SqrMagnitude(center - BattleFunc.ToVector2(candidates[i].Pos));
             // Strict less-than: a monster exactly r away is missed. Distance is measured on the 2D
             // plane only.
             if(dist < r*r) {
-                tmp.Add(targets[i]);
+                hits.Add(candidates[i]);
                 // Caps hits per frame at 100.
-                if(tmp.Count == max) {
-                    return tmp;
+                if(hits.Count == max) {
+                    return hits;
                 }
             }
         }
-        return tmp;
+        return hits;
     }
 
 }

@@ -35,8 +35,8 @@ namespace TDBattle
         public void Init(int mapId)
         {
             levelWorldDef = Config.Instance.GetLevelWorldById(mapId);
-            var map = Config.Instance.GetLevelWorldMapById(levelWorldDef.MapId);
-            mapData = new MapData(map.MapStr, map.SizeX, map.SizeY);
+            var mapDef = Config.Instance.GetLevelWorldMapById(levelWorldDef.MapId);
+            mapData = new MapData(mapDef.MapStr, mapDef.SizeX, mapDef.SizeY);
             paths.Clear();
             foreach (var sp in mapData.starts)
             {

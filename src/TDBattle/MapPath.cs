@@ -39,8 +39,8 @@ namespace TDBattle
             int pathIndex = InPathIndex(unit);
             for (int i = wayPoint.Count - 1; i >= 0; i--)
             {
-                int temp = InPathIndex(wayPoint[i]);
-                if (pathIndex > temp)
+                int cornerIndex = InPathIndex(wayPoint[i]);
+                if (pathIndex > cornerIndex)
                 {
                     return i;
                 }
@@ -52,8 +52,8 @@ namespace TDBattle
             int pathIndex = InPathIndex(pos);
             for (int i = way.Way1.Count - 1; i >= 0; i--)
             {
-                int temp = InPathIndex(way.Way1[i]);
-                if (pathIndex > temp)
+                int cornerIndex = InPathIndex(way.Way1[i]);
+                if (pathIndex > cornerIndex)
                 {
                     return i;
                 }
@@ -68,8 +68,8 @@ namespace TDBattle
             int pathIndex = InPathIndex(unit);
             for (int i = 0; i < way.Way1.Count; i++)
             {
-                int temp = InPathIndex(way.Way1[i]);
-                if (pathIndex == temp)
+                int cornerIndex = InPathIndex(way.Way1[i]);
+                if (pathIndex == cornerIndex)
                 {
                     return true;
                 }
@@ -85,8 +85,8 @@ namespace TDBattle
             int pathIndex = InPathIndex(unit);
             for (int i = 0; i < way.Way1.Count; i++)
             {
-                int temp = InPathIndex(way.Way1[i]);
-                if (pathIndex < temp)
+                int cornerIndex = InPathIndex(way.Way1[i]);
+                if (pathIndex < cornerIndex)
                 {
                     return i;
                 }

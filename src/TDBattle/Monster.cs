@@ -78,11 +78,11 @@ namespace TDBattle
                 var bloodpos = this.Pos;
                 // Lifts the damage number above the ground plane.
                 bloodpos.y = 10;
-                GameObject obj = EzPool.TrySpawn("bloodnum", this.battle.poolRoot, bloodpos);
-                if (obj != null)
+                GameObject bloodNumGo = EzPool.TrySpawn("bloodnum", this.battle.poolRoot, bloodpos);
+                if (bloodNumGo != null)
                 {
-                    BloodNum sdt = obj.GetComponent<BloodNum>();
-                    sdt.SetNum(isCrit, BattleAgent.luaToBigIntStr((-changeLife).ToString()));
+                    BloodNum bloodNum = bloodNumGo.GetComponent<BloodNum>();
+                    bloodNum.SetNum(isCrit, BattleAgent.luaToBigIntStr((-changeLife).ToString()));
                 }
             }
             this.Life += changeLife;

@@ -52,8 +52,8 @@ namespace TDBattle
             int wayIdx = monster.path.GetNextCorner(this.monster);
             // Keeps the index inside wayPoint whatever GetNextCorner returns.
             wayIdx = BattleFunc.Clamp(wayIdx, 0, monster.wayPoint.Count - 1);
-            var pos2 = monster.wayPoint[wayIdx];
-            targetPos = new Vector3(pos2.x, 0, pos2.y);
+            var corner = monster.wayPoint[wayIdx];
+            targetPos = new Vector3(corner.x, 0, corner.y);
             hasMoveTarget = true;
         }
 
@@ -63,18 +63,18 @@ namespace TDBattle
 
             //可移动距离
             Vector3 dir = deltaDir.normalized;
-            float frameDistance = deltaDir.magnitude;
-            float sqrFrameDist = deltaDir.sqrMagnitude;
+            float distToTarget = deltaDir.magnitude;
+            float sqrDistToTarget = deltaDir.sqrMagnitude;
             // Distance per frame is speed times frame length. For example, speed 3 with a frame
             // length of 0.1 moves 0.3.
-            var absSpeed = monster.spd * BattleDefine.FrameLen;
-            float sqrSpeed = absSpeed * absSpeed;
+            var stepDist = monster.spd * BattleDefine.FrameLen;
+            float sqrStepDist = stepDist * stepDist;
             // Compares squared lengths so no square root is needed. True when this frame's step
             // reaches or passes the target, and then the step ends on the target.
-            if (sqrSpeed >= sqrFrameDist)
+            if (sqrStepDist >= sqrDistToTarget)
             {
 
-                absSpeed = frameDistance;
+                stepDist = distToTarget;
 
                 hasMoveTarget = false;
 
@@ -84,10 +84,10 @@ namespace TDBattle
                     battle.battleEvent.DispatchGameOver(false);
                 }
             }
-            var vecRun = dir * absSpeed;
+            var vecRun = dir * stepDist;
             monster.Pos += vecRun;
             // moveDist grows by the step length on every frame the monster moves.
-            monster.moveDist += absSpeed;
+            monster.moveDist += stepDist;
             monster.view.FaceToPos(BattleFunc.ToVector2(targetPos));
         }
 

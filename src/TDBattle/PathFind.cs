@@ -132,7 +132,7 @@ namespace TDBattle
         /// Must be tested before CanReach, which reads mapGrids by key and would throw for a cell
         /// outside the map.
         /// </summary>
-        private bool IsOutOfRang(Point pt, MapData mapData)
+        private bool IsOutOfRange(Point pt, MapData mapData)
         {
             return !mapData.mapGrids.ContainsKey(new Vector2Int(pt.x, pt.y));
         }
@@ -178,15 +178,15 @@ namespace TDBattle
         //从多个起点寻路，得到多条路径(返回null表示无法寻路)
         public Dictionary<Vector2Int,List<Vector2Int>> Find(MapData mapData, Dictionary<Vector2Int, bool> towerData)
         {
-            var pathList = new Dictionary<Vector2Int, List<Vector2Int>>();
+            var paths = new Dictionary<Vector2Int, List<Vector2Int>>();
             foreach (var sp in mapData.starts)
             {
                 var path = Find(mapData, towerData, sp);
                 if (path == null)
                     return null;
-                pathList.Add(sp, path);
+                paths.Add(sp, path);
             }
-            return pathList;
+            return paths;
         }
         /// <summary>
         /// Returns the route from sp to the map end, ends included, or null when the open list runs
@@ -224,7 +224,7 @@ namespace TDBattle
 
                 foreach (Point neighbor in neighborPoints)
                 {
-                    if (IsOutOfRang(neighbor, mapData) || !CanReach(neighbor, mapData, towerData) || IsInList(neighbor, closeList))
+                    if (IsOutOfRange(neighbor, mapData) || !CanReach(neighbor, mapData, towerData) || IsInList(neighbor, closeList))
                     {
                         continue;
                     }
@@ -237,12 +237,12 @@ namespace TDBattle
                         openList.Add(node);
                     }
 
-                    int g2 = GValue(pt, node);
+                    int stepCost = GValue(pt, node);
 
-                    if (node.g > pt.g + g2)
+                    if (node.g > pt.g + stepCost)
                     {
                         node.parent = pt;
-                        node.g = pt.g + g2;
+                        node.g = pt.g + stepCost;
                         // h depends only on the cell, so it is computed once and kept on later
                         // cost updates.
                         node.h = node.h == -1 ? Heuristic(node, ePoint) : node.h;

@@ -29,12 +29,12 @@ namespace TDBattle
                 // Only a kill plays the ball flight; any other death dispatches the event at once.
                 GameObject go = EzPool.Spawn("rainbowball", unit.battle.poolRoot, unit.Pos);
             
-                Vector3 end1 = new Vector3(Random.Range(-4, 4), 0, 0) + start;
-                Vector3 end2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + end;
+                Vector3 control1 = new Vector3(Random.Range(-4, 4), 0, 0) + start;
+                Vector3 control2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + end;
             
                 // DOTween CubicBezier takes triples of waypoint then two control points, so the
-                // end point comes first and end1/end2 shape the arc.
-                Vector3[] pathPos = { end, end1, end2 };
+                // end point comes first and control1/control2 shape the arc.
+                Vector3[] pathPos = { end, control1, control2 };
             
                 go.transform.localEulerAngles = new Vector3(90, 0, 0);
                 go.SetChildrenLayer(BattleLayer.battle);

@@ -56,12 +56,12 @@ namespace TDBattle
             GameObject go = EzPool.Spawn(coins[Random.Range(0, coins.Length)], root, from);
             
             // Integer Range excludes 4, so the side swing is a whole number from -4 to 3.
-            Vector3 end1 = new Vector3(Random.Range(-4, 4), 0, 0) + from;
-            Vector3 end2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + to;
+            Vector3 control1 = new Vector3(Random.Range(-4, 4), 0, 0) + from;
+            Vector3 control2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + to;
             
             // CubicBezier triple: destination first, then the two control points that bend the
             // path.
-            Vector3[] pathPos = { to, end1, end2 };
+            Vector3[] pathPos = { to, control1, control2 };
             
             // Tilted 90 degrees on X so the sprite lies flat for the battle camera.
             go.transform.localEulerAngles = new Vector3(90, 0, 0);
@@ -99,10 +99,10 @@ namespace TDBattle
             Vector3 from = new Vector3(Random.Range(-r, r), Random.Range(-r, r), 0) + center;
             GameObject go = EzPool.Spawn(assets[Random.Range(0, assets.Length)], root, from);
             
-            Vector3 end1 = new Vector3(Random.Range(-4, 4), 0, 0) + from;
-            Vector3 end2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + to;
+            Vector3 control1 = new Vector3(Random.Range(-4, 4), 0, 0) + from;
+            Vector3 control2 = new Vector3(Random.Range(-0.5f, 0.5f), 0, 0) + to;
             
-            Vector3[] pathPos = { to, end1, end2 };
+            Vector3[] pathPos = { to, control1, control2 };
             
             // UI flights stay unrotated and go on the UI layer, unlike the in-scene flight.
             go.transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -36,19 +36,19 @@ namespace TDBattle
             }
 
             curWave = wave;
-            int Group = map.levelWorldDef.Levels[wave - 1];
+            int groupId = map.levelWorldDef.Levels[wave - 1];
 
-            table.EnemyGroupDefine enemyGroup = table.Config.Instance.GetEnemyGroupById(Group);
+            table.EnemyGroupDefine enemyGroup = table.Config.Instance.GetEnemyGroupById(groupId);
 
             leftMonsterCount = 0;
             for (int i = 0; i < enemyGroup.troopList.Count; i++)
             {
-                List<int> wp = enemyGroup.troopList[i];
-                int monsterId = wp[0];
-                int count = wp[1];
-                int delay = wp[2];
+                List<int> troop = enemyGroup.troopList[i];
+                int monsterId = troop[0];
+                int count = troop[1];
+                int delay = troop[2];
                 // Config stores the interval in tenths of a second; 15 means 1.5 seconds.
-                float interval = wp[3] / 10f;
+                float interval = troop[3] / 10f;
                     
                 // Counted up front so IsSpawnAllMonster stays false until every delayed group has
                 // spawned.

@@ -28,15 +28,15 @@ namespace TDBattle
                 return;
 
             Vector3 targetPos = target.CenterPos;
-            Vector3 sub = targetPos - Pos;
-            Vector3 dir = sub.normalized;
+            Vector3 toTarget = targetPos - Pos;
+            Vector3 dir = toTarget.normalized;
 
-            float curDis = sub.sqrMagnitude;
+            float sqrDistToTarget = toTarget.sqrMagnitude;
             float moveDis = BattleDefine.FrameLen * spd;
 
             // Squared compare avoids a square root: it hits once this frame's step reaches the
             // target.
-            if (moveDis * moveDis >= curDis)
+            if (moveDis * moveDis >= sqrDistToTarget)
             {
                 Hit(targetPos);
                 return;
@@ -82,20 +82,20 @@ namespace TDBattle
             Destroy();
         }
 
-        private List<Unit> FindTarget(Vector2 center, List<Unit> targets)
+        private List<Unit> FindTarget(Vector2 center, List<Unit> candidates)
         {
             float r = bulletDefine.BulletParam.R;
             List<Unit> results = new List<Unit>();
             // Cap on how many candidates one search collects.
-            int count = 100;
-            for (int i = 0; i < targets.Count; i++)
+            int max = 100;
+            for (int i = 0; i < candidates.Count; i++)
             {
-                if (targets[i].IsDead)
+                if (candidates[i].IsDead)
                     continue;
-                if (Vector2.SqrMagnitude(center - BattleFunc.ToVector2(targets[i].Pos)) < r * r)
+                if (Vector2.SqrMagnitude(center - BattleFunc.ToVector2(candidates[i].Pos)) < r * r)
                 {
-                    results.Add(targets[i]);
-                    if (results.Count == count)
+                    results.Add(candidates[i]);
+                    if (results.Count == max)
                         return results;
                 }
             }

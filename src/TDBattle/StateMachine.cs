@@ -189,16 +189,16 @@ namespace TDBattle
 
             foreach (var item in triggers)
             {
-                TriggerState tv;
-                if (!triggerMap.TryGetValue(item.name, out tv))
+                TriggerState triggerState;
+                if (!triggerMap.TryGetValue(item.name, out triggerState))
                 {
-                    tv = new TriggerState();
-                    tv.fromStates = new List<int>();
-                    triggerMap.Add(item.name, tv);
+                    triggerState = new TriggerState();
+                    triggerState.fromStates = new List<int>();
+                    triggerMap.Add(item.name, triggerState);
                 }
-                if (!tv.fromStates.Contains((int)item.from))
-                    tv.fromStates.Add((int)item.from);
-                tv.toState = (int)item.to;
+                if (!triggerState.fromStates.Contains((int)item.from))
+                    triggerState.fromStates.Add((int)item.from);
+                triggerState.toState = (int)item.to;
             }
         }
 
@@ -228,12 +228,12 @@ namespace TDBattle
             if (!triggerMap.ContainsKey(triggerName))
                 return;
             
-            var tv = triggerMap[triggerName];
+            var triggerState = triggerMap[triggerName];
             var curState = classStateMap[currentState];
-            if (!tv.fromStates.Contains(curState))
+            if (!triggerState.fromStates.Contains(curState))
                 return;
 
-            ChangeState(tv.toState, args);
+            ChangeState(triggerState.toState, args);
         }
             
         /// <summary>

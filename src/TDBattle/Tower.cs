@@ -58,10 +58,10 @@ namespace TDBattle
             // used below as a 1-based index into the addition arrays.
             switch (towerDef.Kind)
             {
-                case 1:
+                case (int)TowerKind.Melee:
                     towerKind = TowerKind.Melee;
                     break;
-                case 2:
+                case (int)TowerKind.Range:
                     towerKind = TowerKind.Range;
                     break;
                 default:
@@ -82,36 +82,34 @@ namespace TDBattle
             // ComposeLevel is 1-based; a value of 0 or above the MLevels length throws.
             BigInteger baseAttackPower = table.Config.Instance.GetTowerUpgradeByLevel(towerLevel).MLevels[towerDef.ComposeLevel - 1];
 
-            float runeRate;
-            // A kind with no rune entry leaves runeRate at 0.
-            battle.battleProperty.runeAdditionalTowerAttackPower.TryGetValue(towerKind, out runeRate);
-            var runeAdditionRate = runeRate;
+            float runeAdditionRate;
+            // A kind with no rune entry leaves runeAdditionRate at 0.
+            battle.battleProperty.runeAdditionalTowerAttackPower.TryGetValue(towerKind, out runeAdditionRate);
 
-            float techRate = 0;
+            float levelAdditionRate = 0;
             // Relies on TowerAdditionLevel being sorted by Level ascending: this takes the
             // addition of the last entry whose Level is at most towerLevel, or 0 if there is none.
             foreach (var item in table.Config.Instance.TowerAdditionLevel)
             {
                 if (item.Level <= towerLevel)
-                    techRate = item.Addition;
+                    levelAdditionRate = item.Addition;
                 else
                     break;
             }
-            var techAdditionRate = techRate;
 
             var kindAdditionArray = battle.battleProperty.kindAdditions;
             var kindAdditionRate = kindAdditionArray[towerDef.Kind - 1];
 
             var techAdditions = battle.battleProperty.techAdditions;
-            var esotericsAdditionRate = techAdditions[towerDef.Kind - 1];
+            var techAdditionRate = techAdditions[towerDef.Kind - 1];
 
             var attackFix = towerDef.AttackFix;
             // Each rate is scaled by 1000 and truncated so it can be multiplied as a BigInteger,
             // then the scale is divided back out. Example: base 100, rune rate 0.2 and all other
             // rates 0 with AttackFix 1 gives 100·1200·1000·1000·1000·1000 / 1000 / 1000⁴ = 120. An
             // AttackFix below 0.001 truncates to zero and throws on division.
-            attackPower = baseAttackPower * new BigInteger((1 + runeAdditionRate) * 1000) * new BigInteger((1 + techAdditionRate) * 1000) * new BigInteger((1 + kindAdditionRate) * 1000)
-                * new BigInteger((1 + esotericsAdditionRate) * 1000) * new BigInteger((1 + attackPowerRate) * 1000) / new BigInteger(attackFix * 1000) / 1000 / 1000 / 1000 / 1000;
+            attackPower = baseAttackPower * new BigInteger((1 + runeAdditionRate) * 1000) * new BigInteger((1 + levelAdditionRate) * 1000) * new BigInteger((1 + kindAdditionRate) * 1000)
+                * new BigInteger((1 + techAdditionRate) * 1000) * new BigInteger((1 + attackPowerRate) * 1000) / new BigInteger(attackFix * 1000) / 1000 / 1000 / 1000 / 1000;
         }
     }
 }

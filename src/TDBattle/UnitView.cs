@@ -111,9 +111,9 @@ namespace TDBattle
         {
             Vector2 deltaPos = pos - unit.Pos.ToVector2();
 
-            float radius = Mathf.Atan2(deltaPos.y, deltaPos.x);
+            float radians = Mathf.Atan2(deltaPos.y, deltaPos.x);
 
-            float angle = radius * Mathf.Rad2Deg;
+            float angle = radians * Mathf.Rad2Deg;
 
             rotate.DOLocalRotate(new Vector3(0, 0, 90 - angle), 0.6f);
         }
@@ -140,10 +140,10 @@ namespace TDBattle
 
 
                 var seq = DOTween.Sequence();
-                var hightLightTween = DOTween.To(() => mat.GetFloat(_HighLight), (v) => mat.SetFloat(_HighLight, v), 3, 0.1f);
+                var highlightTween = DOTween.To(() => mat.GetFloat(_HighLight), (v) => mat.SetFloat(_HighLight, v), 3, 0.1f);
                 var restoreTween = DOTween.To(() => mat.GetFloat(_HighLight), (v) => mat.SetFloat(_HighLight, v), 1, 0.1f);
 
-                seq.Append(hightLightTween);
+                seq.Append(highlightTween);
                 seq.Append(restoreTween);
                 seq.Play();
             }

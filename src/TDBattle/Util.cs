@@ -152,8 +152,8 @@ namespace TDBattle
         /// </summary>
         static void SetVariableValue(object obj, FieldInfoTree tree, Blackboard blackboard)
         {
-            var variable = tree.fieldInfo.GetValue(obj);
-            if (variable == null)
+            var fieldValue = tree.fieldInfo.GetValue(obj);
+            if (fieldValue == null)
             {
                 return;
             }
@@ -162,10 +162,10 @@ namespace TDBattle
             {
                 if (IsCollectionType(tree.fieldInfo.FieldType))
                 {
-                    var array = variable as System.Collections.IEnumerable;
-                    if (array != null)
+                    var collection = fieldValue as System.Collections.IEnumerable;
+                    if (collection != null)
                     {
-                        var enumerator = array.GetEnumerator();
+                        var enumerator = collection.GetEnumerator();
                         while (enumerator.MoveNext())
                         {
                             foreach (var childField in tree.childField)
@@ -180,16 +180,16 @@ namespace TDBattle
                     foreach (var childField in tree.childField)
                     {
 
-                        SetVariableValue(variable, childField, blackboard);
+                        SetVariableValue(fieldValue, childField, blackboard);
                     }
                 }
             }
             else
             {
-                Variable variableCache;
-                if ((variableCache = (variable as Variable)) != null)
+                Variable variable;
+                if ((variable = (fieldValue as Variable)) != null)
                 {
-                    variableCache.BlackboardV = blackboard;
+                    variable.BlackboardV = blackboard;
                 }
             }
         }
@@ -217,15 +217,15 @@ namespace TDBattle
             if (child != null)
                 return child;
 
-            var tmpChild = null as Transform;
+            Transform foundChild = null;
 
             for (int i = 0; i < trans.childCount; ++i)
             {
                 child = trans.GetChild(i);
-                tmpChild = FindChild(child, goName);
+                foundChild = FindChild(child, goName);
 
-                if (tmpChild != null)
-                    return tmpChild;
+                if (foundChild != null)
+                    return foundChild;
             }
 
             return null;
