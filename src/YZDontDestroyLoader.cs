@@ -29,7 +29,7 @@ public class YZDontDestroyLoader : MonoBehaviour
         {
             if (prefab != null)
             {
-                GameObject go = Instantiate(prefab) as GameObject;
+                GameObject go = Instantiate(prefab);
                 // Keeps the prefab name instead of the "(Clone)" suffix Instantiate adds.
                 go.name = prefab.name;
                 DontDestroyOnLoad(go);

@@ -103,18 +103,18 @@ namespace DrareRia.Audio
         }
         public void TryStopBgm(string bgmName)
         {
-            AudioClip CurrentAudioClip;
+            AudioClip stopAudioClip;
             if (bgmName == "boss")
             {
-                CurrentAudioClip = bossBgm;
+                stopAudioClip = bossBgm;
             }
             else
             {
-                CurrentAudioClip = rainbowBgm;
+                stopAudioClip = rainbowBgm;
             }
             // The default track returns only if the named track is still current. Otherwise
             // nothing changes.
-            if (bgmAudioSource.clip == CurrentAudioClip)
+            if (bgmAudioSource.clip == stopAudioClip)
             {
                 bgmAudioSource.clip = bgm;
                 bgmAudioSource.Play();

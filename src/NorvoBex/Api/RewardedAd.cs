@@ -45,22 +45,22 @@ namespace NorvoBex.Api
         {
             // Bridge callbacks are registered once, here. Listeners subscribe to the Action
             // properties instead, which can change at any time.
-            adBridge.RegisterAdLoaded(ViewId, (Action)(() =>
+            adBridge.RegisterAdLoaded(ViewId, () =>
             {
                 OnVideoLoaded?.Invoke();
-            }));
+            });
 
-            adBridge.RegisterAdRewarded(ViewId, (Action)(() =>
+            adBridge.RegisterAdRewarded(ViewId, () =>
             {
                 OnVideoRewarded?.Invoke();
-            }));
-            adBridge.RegisterAdClosed(ViewId, (Action)(() =>
+            });
+            adBridge.RegisterAdClosed(ViewId, () =>
             {
                 OnVideoClosed?.Invoke();
                 // Reloads as soon as a video closes, so the slot refills without any caller
                 // asking.
                 LoadAd();
-            }));
+            });
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace NorvoBex.Api
         /// </summary>
         public static RewardedAd GetRewardedAd(AdViewId adViewId)
         {
-            if (adConfig.TryGetValue((int)adViewId, out var adProvider))
+            if (adConfig.TryGetValue((int)adViewId, out var rewardedAd))
             {
-                return adProvider;
+                return rewardedAd;
             }
 
             return null;

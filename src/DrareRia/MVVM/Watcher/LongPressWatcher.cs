@@ -13,10 +13,10 @@ namespace DrareRia.MVVM.Watcher
         /// repeats about every 0.1 s.
         /// </summary>
         float holdTime = 0.5f;
-        float callbackFrequency = 0.1f;
+        float callbackInterval = 0.1f;
 
         bool isDown;
-        float lastTime;
+        float pressTime;
         float time;
 
         public void OnPointerUp(PointerEventData eventData)
@@ -34,17 +34,17 @@ namespace DrareRia.MVVM.Watcher
         {
             isDown = true;
             time = 0;
-            lastTime = Time.unscaledTime;
+            pressTime = Time.unscaledTime;
         }
 
         void Update()
         {
             // The first callback comes about 0.6 s after the press.
-            if (isDown && Time.unscaledTime - lastTime > holdTime)
+            if (isDown && Time.unscaledTime - pressTime > holdTime)
             {
                 time += Time.unscaledDeltaTime;
 
-                if (time > callbackFrequency)
+                if (time > callbackInterval)
                 {
                     time = 0;
                     Callback?.Invoke();

@@ -6,7 +6,7 @@ namespace DrareRia.MVVM.Watcher
     [RequireComponent(typeof(Text))]
     public class NumberDanceWatcher : ComponentWatcher<Text>, INotifyModelChanged<int>
     {
-        bool initiate_ = true;
+        bool isFirstValue_ = true;
         int targetValue_;
         int currValue_;
         int increment_;
@@ -21,9 +21,9 @@ namespace DrareRia.MVVM.Watcher
             targetValue_ = value;
 
             // The first value is shown at once, with no animation.
-            if (initiate_)
+            if (isFirstValue_)
             {
-                initiate_ = false;
+                isFirstValue_ = false;
                 currValue_ = targetValue_;
                 Target.text = currValue_.ToString();
             }
